@@ -14,7 +14,7 @@ public class Wizard : MonoBehaviour {
 	public Vector2 Distans;
 
 	// Use this for initialization
-	void OnStart () {
+	void Start () {
 		Destr = false;
 	}
 

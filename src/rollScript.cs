@@ -31,7 +31,7 @@ public class rollScript : MonoBehaviour {
 	public float ReplySize;
 
 
-	void OnStart () {
+	void Start () {
 		StartJolt = Time.time;
 		StartFrozenTime = Time.time;
 	}
