@@ -149,7 +149,7 @@ namespace UnityEngine {
 				if (sphere == null) continue;
 				foreach (GameObject other in objects) {
 					SphereCollider trigger = other.GetComponent<SphereCollider>();
-					if (other != g && !g.dead && trigger != null && trigger.isTrigger)
+					if (other != g && trigger != null && trigger.isTrigger)
 						Engine.Touch(sphere, trigger, Vector3.Distance(g.transform.position, other.transform.position) < sphere.radius + trigger.radius);
 				}
 			}
