@@ -72,7 +72,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Send (string message) {
-			foreach (MonoBehaviour b in Behaviours()) if (!b.dead) Send(b, message);
+			foreach (MonoBehaviour b in Behaviours()) Send(b, message);
 		}
 
 		internal static void Send (MonoBehaviour b, string message, params object[] args) {
