@@ -91,11 +91,13 @@ public class rollScript : MonoBehaviour {
 		if (GUI.Button(new Rect((100-Position.x)*prscW - Size.x*prscW,Position.y*prscH,Size.x*prscW,Size.y*prscH), new GUIContent(BlowTexture),style) && Time.timeScale != 0){
 			GameObject clone = Instantiate(BlowParticleEffect, BlowStartPoint.transform.position, BlowStartPoint.transform.rotation) as GameObject;
 			Destroy(clone, 2);
+			if(Frozen){StartFrozenTime = Time.time;}
 			Frozen = false;
 		}
 		//Vibration
 		if (GUI.Button(new Rect(Position.x*prscW,Position.y*prscH,Size.x*prscW,Size.y*prscH), new GUIContent(VibrationTexture),style) && Time.timeScale != 0){
 			Brrr = true;
+			StartJolt = Time.time;
 			if(AudioListener.volume != 0){audio.PlayOneShot(VibroSound);}
 		}
 		// A freeze that lasts longer than FrozenMaxTime clears by itself with the same blow
@@ -104,6 +106,7 @@ public class rollScript : MonoBehaviour {
 			GameObject clone = Instantiate(BlowParticleEffect, BlowStartPoint.transform.position, BlowStartPoint.transform.rotation) as GameObject;
 			Destroy(clone, 2);
 			Frozen = false;
+			StartFrozenTime = Time.time;
 		}
 	}
 

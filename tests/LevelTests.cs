@@ -249,6 +249,15 @@ public class LevelTests {
 		Assert.Single(Named("Frost(Clone)"));
 		Engine.Run(20.5f);
 		Assert.Equal(2, Count("Instantiate BlowEffect(Clone)"));
+		// Clearing, by itself or by a blow later than FrozenMinTime/(score+1), restarts the wait.
+		Engine.Run(1.1f);
+		Assert.Empty(Named("Frost(Clone)"));
+		Engine.Run(15);
+		Assert.Single(Named("Frost(Clone)"));
+		Engine.Run(16);
+		Program.Tap(93, 45);
+		Engine.Run(1.1f);
+		Assert.Empty(Named("Frost(Clone)"));
 	}
 
 	[Fact]
