@@ -36,10 +36,10 @@ public class Wizard : MonoBehaviour {
 		}
 	}
 
-	void FixedUpdate () {
+	void Update () {
 		// Bonuses available are the saved count plus one if the game was rated.
 		WizardCount = PlayerPrefs.GetInt("Wizzard Count") + PlayerPrefs.GetInt("Rating");
-		if(Destr && Input.GetMouseButtonDown(0))
+		if(Destr && Time.timeScale != 0 && Input.GetMouseButtonDown(0))
 		{
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
