@@ -24,7 +24,7 @@ public class ExitScript : MonoBehaviour {
 		if(EntryRing != null){
 			// A new ring goes into the first empty slot, or displaces the first stored ring that
 			// has drifted beyond MaxDistans from the exit point.
-			for (int i = 0; i <= 7; i++) {
+			for (int i = 0; i <= 7 && EntryRing != null; i++) {
 					if(EntryRings[i] != null){
 						if(Vector3.Distance(EntryRings[i].transform.position,ExitPoint.transform.position) >= MaxDistans){
 						EntryRings[i] = EntryRing;
@@ -44,6 +44,7 @@ public class ExitScript : MonoBehaviour {
 				if(EntryRings[i] != null){ 
 					if(Vector3.Distance(EntryRings[i].transform.position,ExitPoint.transform.position) < MaxDistans){	
 						Destroy(EntryRings[i]);
+						EntryRings[i] = null;
 						GameObject clone = Instantiate(ExitEffect, transform.position, transform.rotation) as GameObject;
 						Destroy(clone,2);
 				}
