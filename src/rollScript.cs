@@ -61,7 +61,7 @@ public class rollScript : MonoBehaviour {
 		}
 		// VIBRO JOLT
 		if((Time.time-StartJolt) > JoltTime){
-			transform.position = Vector3.Slerp(transform.position, new Vector3(0,0,0), 1);
+			transform.position = Vector3.Slerp(transform.position, Vector3.zero, 1);
 			Brrr = false;
 			StartJolt = Time.time;
 		}

@@ -11,6 +11,7 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public static Vector3 zero { get { return new Vector3(0,0,0); } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x+b.x, a.y+b.y, a.z+b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x-b.x, a.y-b.y, a.z-b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -18,7 +19,7 @@ namespace UnityEngine {
 		public static Vector3 operator / (Vector3 a, float f) { return new Vector3(a.x/f, a.y/f, a.z/f); }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x*b.x + a.y*b.y + a.z*b.z; }
 		public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this/m : new Vector3(0,0,0); } }
+		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this/m : zero; } }
 		public static float Distance (Vector3 a, Vector3 b) { return (a-b).magnitude; }
 		// Turns a toward b, and its length from a's to b's, by the fraction t (0 to 1).
 		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) {
